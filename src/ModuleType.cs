@@ -1,0 +1,7 @@
+//商店的三个升级模块
+public enum ModuleType
+{
+    SpeedUp,
+    GoldEarn,
+    OffEarn
+}
