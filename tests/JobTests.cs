@@ -1,0 +1,302 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Ad;
+using UnityEngine;
+using Xunit;
+
+/// <summary>One test for each job of JOBS.md, run from the start through scene "Main".</summary>
+public class JobTests
+{
+    public static string SavedMinutesAgo(double minutes) =>
+        "string SavedTime=" + DateTime.Now.AddMinutes(-minutes).ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture) + "\n";
+
+    static string ModuleTexts(Session s, ModuleType type)
+    {
+        UIInfoModule module = s.Game.moduleDict[type];
+        return string.Join("|", module.Title.text, module.CostCoinText.text, module.LevelText.text, module.LevelValueText.text);
+    }
+
+    /// <summary>Frames until the ball reaches z, or the run ends.</summary>
+    public static void FlyTo(Session s, float z)
+    {
+        for (int i = 0; i < 3000 && s.Ball.position.z < z && s.Game.gameState == GameState.Playing; i++)
+        {
+            s.Run("frames 1");
+        }
+    }
+
+    [Fact]
+    public void Job01_LaunchShowsTheMenuFilledFromTheSavedLevels()
+    {
+        using Session s = new Session("int Coin=150\nint gold_level=2\n");
+        string screen = s.Show();
+
+        Assert.True(s.Visible("MenuUI"));
+        Assert.All(new[] { "HUdUI", "GameOverUI", "GameWinUI", "EvaluationPanel" }, ui => Assert.False(s.Visible(ui)));
+        Assert.StartsWith("速度提升|200|LV.1|速度:", ModuleTexts(s, ModuleType.SpeedUp));
+        Assert.Equal(30.45f, float.Parse(s.Text("SpeedUp/Desc").Substring(3)), 4);
+        Assert.Equal("金币提升|800|LV.2|金币：4", ModuleTexts(s, ModuleType.GoldEarn));
+        Assert.Equal("离线赚取|200|LV.1|获得: 1/分钟", ModuleTexts(s, ModuleType.OffEarn));
+        Assert.Contains("SpeedButton [button] image speed_0", screen);
+        Assert.Contains("GoldButton [button] image gold_1", screen);
+        Assert.Contains("SpeedUp/Buy [button] image none " + Color.gray, screen);
+        Assert.Equal("150", s.Text("TotalCoin"));
+        Assert.InRange(s.Log.IndexOf("ASC Init"), 0, s.Log.IndexOf("ASC SubmitGameData {\"dataType\":3"));
+    }
+
+    [Fact]
+    public void Job02_EachTabShowsOnlyItsOwnModuleOrTheSettings()
+    {
+        using Session s = new Session("int Coin=300\nint gold_level=2\n");
+        string[] modules = { "SpeedUp", "GoldEarn", "OffEarn" };
+
+        foreach ((string tab, string module, string sprite, Color color) in new[] {
+            ("GoldButton", "GoldEarn", "gold", Color.gray), ("EarningButton", "OffEarn", "earn", Color.white),
+            ("SpeedButton", "SpeedUp", "speed", Color.white) })
+        {
+            s.Run("click " + tab);
+            string screen = s.Show();
+
+            Assert.Equal(new[] { module }, modules.Where(s.Visible));
+            Assert.Contains(tab + " [button] image " + sprite + "_0", screen);
+            Assert.Equal(1, screen.Split('\n').Count(line => line.Contains("Button [button] image ") && line.Contains("_0 ")));
+            Assert.Contains(module + "/Buy [button] image none " + color, screen);
+            Assert.True(s.Visible("TotalCoin"));
+            Assert.False(s.Visible("SettingPage"));
+        }
+
+        s.Run("click SettingButton");
+        Assert.Contains("SettingButton [button] image setting_0", s.Show());
+        Assert.DoesNotContain(modules, s.Visible);
+        Assert.True(s.Visible("SettingPage"));
+        Assert.False(s.Visible("TotalCoin"));
+    }
+
+    [Fact]
+    public void Job03_BuyingAnUpgradeSpendsItsCostAndRaisesItsLevel()
+    {
+        using Session s = new Session("int Coin=1000\n");
+
+        s.Run("click Buy");
+        Assert.Equal(800, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(2, PlayerPrefs.GetInt("speed_up_level"));
+        Assert.StartsWith("速度提升|800|LV.2|速度:", ModuleTexts(s, ModuleType.SpeedUp));
+        Assert.Equal(31.9f, float.Parse(s.Text("SpeedUp/Desc").Substring(3)), 4);
+        Assert.Equal(Color.white.ToString(), s.Game.moduleDict[ModuleType.SpeedUp].btn.color.ToString());
+
+        s.Run("click GoldButton", "click Buy");
+        Assert.Equal(600, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal("金币提升|800|LV.2|金币：4", ModuleTexts(s, ModuleType.GoldEarn));
+        Assert.Equal(Color.gray.ToString(), s.Game.moduleDict[ModuleType.GoldEarn].btn.color.ToString());
+
+        s.Run("click EarningButton", "click Buy");
+        Assert.Equal(400, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal("离线赚取|800|LV.2|获得: 4/分钟", ModuleTexts(s, ModuleType.OffEarn));
+
+        s.Run("click SpeedButton", "click Buy");
+        Assert.Equal(400, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(2, PlayerPrefs.GetInt("speed_up_level"));
+    }
+
+    [Fact]
+    public void Job05_OfflineEarningsPayMinutesTimesTheLevelSquared()
+    {
+        using Session s = new Session(SavedMinutesAgo(5) + "int earning_level=2\nint Coin=7\n");
+
+        Assert.True(s.Visible("offLineBar"));
+        Assert.Equal("20", s.Text("CollectText"));
+        Assert.Equal("40", s.Text("Collectx2Text"));
+        Assert.False(s.Visible("CollectBtnx2"));
+
+        s.Run("click Collect");
+        Assert.Equal(27, PlayerPrefs.GetInt("Coin"));
+        Assert.False(s.Visible("offLineBar"));
+    }
+
+    [Fact]
+    public void Job06_ARunFliesAtTheUpgradeSpeedAndPaysAtGatesAndObstacles()
+    {
+        using Session s = new Session("int gold_level=4\nint speed_up_level=10\n");
+        s.Run("click PlayButton");
+        Assert.True(s.Visible("HUdUI"));
+        Assert.False(s.Visible("MenuUI"));
+        Assert.Equal(GameState.Playing, s.Game.gameState);
+
+        s.Run("frames 10");
+        Assert.Equal(8f, s.Ball.position.z, 3);
+        s.Run("press 540 960", "frames 1", "move 640 960", "frames 10", "move 540 960", "frames 1", "release");
+        Assert.Equal(10f, s.Ball.position.x, 3);
+
+        FlyTo(s, 99.2f);
+        s.Run("frames 1");
+        PlayerController player = s.Ball.GetComponent<PlayerController>();
+        Assert.Equal(55f, player.speed);
+        Assert.InRange(CameraController.instance.Damping, 5f, 6f);
+        Assert.True(s.Visible("SpeedEffect"));
+        s.Run("frames 40");
+        Assert.Equal(16 + 6 * 16, s.Game.CurrentCollectedCoin);
+        Assert.Equal(6, s.Show().Split("FloatingText \"$ 16\"").Length - 1);
+        s.Run("frames 60");
+        Assert.Equal(40f, player.speed);
+        Assert.Equal(15f, CameraController.instance.Damping);
+        Assert.False(s.Visible("SpeedEffect"));
+
+        FlyTo(s, 271);
+        int hovered = s.Game.CurrentCollectedCoin - 112;
+        Assert.True(hovered > 0 && hovered % 32 == 0, "hovering paid " + hovered);
+        Assert.Equal(s.Game.CurrentCollectedCoin.ToString(), s.Text("Coins"));
+
+        s.Ball.position = new Vector3(400, 300, 300);
+        s.Run("frames 1");
+        Assert.Equal(270f, s.Ball.position.x);
+        Assert.Equal(200f, s.Ball.position.y);
+    }
+
+    [Fact]
+    public void Job08_TheFinishRanksThePlayerAndPaysByRank()
+    {
+        using Session s = new Session();
+        s.Run("click PlayButton");
+        FlyTo(s, 2000);
+
+        int rank = s.Game.achievements.FindIndex(row => row.NameText.text == "你");
+        int multiplier = new[] { 10, 5, 2, 1, 1, 1, 1, 1 }[rank];
+        Assert.Equal(int.Parse(s.Game.achievements[rank].CoinText.text) * multiplier, s.Game.CurrentCollectedCoin);
+        Assert.Equal("x" + multiplier, s.Game.achievements[rank].MultipleText.text);
+        Assert.Equal(2, s.Game.GetLevel());
+
+        s.Run("click Next");
+        Assert.True(s.Visible("coinafterfinish"));
+        Assert.False(s.Visible("WinCollectx2Btn"));
+        int payout = s.Game.CurrentCollectedCoin;
+        s.Run("click Collect", "frames 1");
+        Assert.Equal(payout, PlayerPrefs.GetInt("Coin"));
+        Assert.Contains("转换完成", s.Log);
+        Assert.True(s.Visible("MenuUI"));
+    }
+
+    [Fact]
+    public void Job09_AfterAWinTheTerrainTakesOneOfTheSixLayouts()
+    {
+        using Session s = new Session("int switch_terrain=1\n");
+
+        TerrainInfo info = Resources.Load<TerrainInfo>("TerrainInfo");
+        Assert.Equal(6, info.infos.Select(layout => string.Join(",", layout.POS)).Distinct().Count());
+        Assert.All(info.infos, layout => Assert.Equal(new float[] { 0, 400, 800 }, layout.POS.OrderBy(z => z)));
+        int type = int.Parse(s.Log.Split("转换完成: ")[1].Split('\n')[0]);
+        Assert.Equal(info.infos[type - 1].POS, new[] { 1, 2, 3 }.Select(i => GameObject.Find("Terrain" + i).transform.position.z));
+    }
+
+    [Fact]
+    public void Job11_TheRatingPanelRatesOrCloses()
+    {
+        using Session s = new Session();
+        EventManager.Instance.DispatchEvent(AdsSystem.EVALUATION, true);
+        Assert.True(s.Visible("EvaluationPanel"));
+
+        s.Run("frames 1", "click Rate");
+        Assert.Contains("ASC Evaluation", s.Log);
+        Assert.False(s.Visible("EvaluationPanel"));
+
+        EventManager.Instance.DispatchEvent(AdsSystem.EVALUATION, true);
+        s.Run("click Close");
+        Assert.False(s.Visible("EvaluationPanel"));
+        Assert.Single(s.Log.Split("ASC Evaluation").Skip(1));
+    }
+
+    [Fact]
+    public void Job12_TheCamerasTheShadowAndTheHudFollowTheBall()
+    {
+        using Session s = new Session();
+        Assert.Equal("(540.00, 1055.00)", GameObject.Find("PlayerHud").GetComponent<RectTransform>().anchoredPosition.ToString());
+
+        s.Run("click PlayButton", "frames 60", "press 540 960", "frames 1", "move 540 860", "frames 5");
+        Transform camera = GameObject.Find("Main Camera").transform;
+        Transform follow = GameObject.Find("FollowCamera").transform;
+
+        Assert.InRange(camera.position.z, s.Ball.position.z - 23, s.Ball.position.z - 20.5f);
+        Assert.Equal(s.Ball.position.z, follow.position.z);
+        Assert.InRange(follow.position.y, s.Ball.position.y + 5.5f, 14.9f);
+        Assert.Equal((s.Ball.position - new Vector3(0, 9.9f, 0)).ToString(), GameObject.Find("Shadow").transform.position.ToString());
+
+        s.Run("move 640 960", "frames 30");
+        Vector2 hud = GameObject.Find("PlayerHud").GetComponent<RectTransform>().anchoredPosition;
+        Vector2 expected = Camera.main.WorldToScreenPoint(s.Ball.position) + new Vector3(0, 100, 0);
+        Assert.True(hud.x > 541 && (hud - expected).magnitude < 2, hud + " is not " + expected);
+    }
+
+    [Fact]
+    public void Job13_ABorderFadesInWhileTheBallIsInIt()
+    {
+        using Session s = new Session();
+        SpriteRenderer border = GameObject.Find("BorderLeft").GetComponent<SpriteRenderer>();
+        Assert.Equal(0f, border.color.a);
+
+        s.Run("click PlayButton", "press 540 960", "frames 1", "move 440 960", "frames 300");
+        Assert.InRange(s.Ball.position.x, -249f, -248f);
+        Assert.InRange(border.color.a, 0.3f, 1f);
+
+        s.Run("move 640 960", "frames 10", "move 540 960", "frames 250");
+        Assert.Equal(0f, border.color.a);
+    }
+
+    [Fact]
+    public void Job14_ThePathMoverMovesOnlyWhilePlaying()
+    {
+        using Session s = new Session();
+        BezierController mover = UnityEngine.Object.FindObjectOfType<BezierController>();
+        s.Run("frames 30");
+        Assert.Equal("(0.00, 50.00, 0.00)", mover.transform.position.ToString());
+
+        s.Run("click PlayButton", "frames 60");
+        Assert.Equal(mover.path[0].GetPositionByT(0.1f).ToString(), mover.transform.position.ToString());
+
+        mover.byDist = true;
+        s.Run("frames 60");
+        Assert.Equal(mover.path[0].GetPositionByDistance(0.2f).ToString(), mover.transform.position.ToString());
+    }
+
+    [Fact]
+    public void Job15_TheScreenshotKeyNumbersItsFilesAcrossLaunches()
+    {
+        string folder = Directory.CreateTempSubdirectory().FullName;
+        string before = Directory.GetCurrentDirectory();
+        Directory.SetCurrentDirectory(folder);
+        try
+        {
+            using Session s = new Session();
+            s.Run("key G", "frames 2");
+            s.Relaunch();
+            s.Run("key G", "frames 2");
+
+            Assert.Equal(new[] { "Game_ScreenShot-1080X1920-0.png", "Game_ScreenShot-1080X1920-1.png" },
+                Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(name => name));
+            Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes("Game_ScreenShot-1080X1920-1.png").Take(4));
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(before);
+            Directory.Delete(folder, true);
+        }
+    }
+
+    [Fact]
+    public void Job16_TheDeveloperHelpersWork()
+    {
+        using Session s = new Session("int Coin=100\nint speed_up_level=3\n");
+
+        s.Run("axis 1 0.5", "frames 10", "axis 0 0", "click TestCube");
+        Assert.Equal("(1004.00, 2.00, 0.00)", GameObject.Find("TestCube").transform.position.ToString());
+        Assert.Contains("ddddddddd", s.Log);
+
+        s.Game.ShowRank();
+        Assert.Equal(8, s.Log.Split('\n').Count(line => line.Length > 3 && line[1] == ':'));
+        Assert.Contains(": 500", s.Log);
+
+        s.Game.DelectAllData();
+        Assert.Equal(-1, PlayerPrefs.GetInt("Coin", -1));
+        Assert.Equal(-1, PlayerPrefs.GetInt("speed_up_level", -1));
+    }
+}
