@@ -145,6 +145,10 @@ public class PlayerController : MonoBehaviour
 
     void GameOverDo()
     {
+        if (GameManager._gameManager.gameState == GameState.Playing)
+        {
+            GameManager._gameManager.ShowGameOver();
+        }
         GameManager._gameManager.gameState = GameState.Dead;
         DeadParticle.SetActive(true);
     }
@@ -160,7 +164,7 @@ public class PlayerController : MonoBehaviour
             // A Point trigger adds a 15-unit burst that SlowSpeed removes after 1.5 seconds.
             // Overlapping bursts stack and unwind one by one.
             speed += 15;
-            if (PlayerPrefs.GetInt(Setting.SHOCK) == 1)
+            if (PlayerPrefs.GetInt(Setting.SHOCK, 1) == 1)
             {
                 Handheld.Vibrate();
             }
@@ -182,7 +186,7 @@ public class PlayerController : MonoBehaviour
             GameManager._gameManager.ShowWinUI();
             GameManager._gameManager.SetLevel(GameManager._gameManager.GetLevel() + 1);
 
-            if (PlayerPrefs.GetInt(Setting.SHOCK) == 1)
+            if (PlayerPrefs.GetInt(Setting.SHOCK, 1) == 1)
             {
                 Handheld.Vibrate();
             }

@@ -32,8 +32,7 @@ public class Setting : MonoBehaviour
 
     public void SetMusicToggle()
     {
-        // An unset key reads 0 here, so the first toggle stores 1.
-        int _flag = (PlayerPrefs.GetInt(MUSIC) == 1) ? 0 : 1;
+        int _flag = (PlayerPrefs.GetInt(MUSIC, 1) == 1) ? 0 : 1;
         MusicImg.sprite = MusicSprites[_flag];
         PlayerPrefs.SetInt(MUSIC, _flag);
 
@@ -41,7 +40,7 @@ public class Setting : MonoBehaviour
 
     public void SetShockToggle()
     {
-        int _flag = (PlayerPrefs.GetInt(SHOCK) == 1) ? 0 : 1;
+        int _flag = (PlayerPrefs.GetInt(SHOCK, 1) == 1) ? 0 : 1;
         ShockImg.sprite = ShockSprites[_flag];
         PlayerPrefs.SetInt(SHOCK, _flag);
     }

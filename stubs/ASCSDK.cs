@@ -1,6 +1,6 @@
 // Stand-in for the ASC ad, billing and login SDK. Every call is logged. Init signs nobody in, no
-// interstitial or video is ever ready, a rating is available, and SDKExit ends the program when the
-// frame is over. Only a test may mark a video as ready (VideoReady).
+// interstitial or video is ever ready, a purchase answers unpaid, a rating is available, and SDKExit
+// ends the program when the frame is over. Only a test may mark a video as ready (VideoReady).
 using System;
 using System.Text.Json;
 using UnityEngine;
@@ -62,6 +62,7 @@ public class ASCSDKInterface
     public static ASCSDKInterface Instance { get; } = new ASCSDKInterface();
 
     public Action<CallBackStatus> OnVideoCallBack;
+    public Action<CallBackStatus> OnPayCallBack;
     public Action<ASCLoginResult> OnLoginSuc;
     public Action OnLogout;
 
@@ -96,7 +97,12 @@ public class ASCSDKInterface
 
     public void SubmitGameData(ASCExtraGameData data) => Log("SubmitGameData " + Fields(data));
 
-    public void Pay(ASCPayParams payParams) => Log("Pay " + Fields(payParams));
+    /// <summary>Every purchase answers unpaid.</summary>
+    public void Pay(ASCPayParams payParams)
+    {
+        Log("Pay " + Fields(payParams));
+        OnPayCallBack?.Invoke(CallBackStatus.FAIL);
+    }
 
     public void Share(ShareParams shareParams) => Log("Share " + Fields(shareParams));
 

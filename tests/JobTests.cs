@@ -101,6 +101,39 @@ public class JobTests
     }
 
     [Fact]
+    public void Job04_SettingsSaveTheirFlagsAndGateMusicAndVibration()
+    {
+        using Session s = new Session();
+        s.Run("click SettingButton");
+        Assert.Contains("MusicButton [button] image music_1", s.Show());
+        Assert.Contains("ShockButton [button] image shock_1", s.Show());
+        PlayAndFinish(s);
+        Assert.Contains("AudioSource.Play", s.Log);
+        Assert.Equal(2, s.Log.Split("Handheld.Vibrate").Length - 1);
+
+        s.Relaunch();
+        s.Run("click SettingButton", "click MusicButton", "click ShockButton");
+        Assert.Equal(0, PlayerPrefs.GetInt(Setting.MUSIC, 1));
+        Assert.Equal(0, PlayerPrefs.GetInt(Setting.SHOCK, 1));
+        Assert.Contains("MusicButton [button] image music_0", s.Show());
+        Assert.Contains("ShockButton [button] image shock_0", s.Show());
+        int start = s.Log.Length;
+        PlayAndFinish(s);
+        Assert.DoesNotContain("AudioSource.Play", s.Log.Substring(start));
+        Assert.DoesNotContain("Handheld.Vibrate", s.Log.Substring(start));
+    }
+
+    /// <summary>Plays through the first speed gate, then on from just before the finish.</summary>
+    static void PlayAndFinish(Session s)
+    {
+        s.Run("click PlayButton");
+        FlyTo(s, 101);
+        s.Ball.position = new Vector3(0, 10, 1198);
+        s.Run("frames 3");
+        Assert.True(s.Visible("GameWinUI"));
+    }
+
+    [Fact]
     public void Job05_OfflineEarningsPayMinutesTimesTheLevelSquared()
     {
         using Session s = new Session(SavedMinutesAgo(5) + "int earning_level=2\nint Coin=7\n");
@@ -155,6 +188,44 @@ public class JobTests
     }
 
     [Fact]
+    public void Job07_ADeathOpensTheGameOverScreenOnceAndCollectPaysTheRun()
+    {
+        using Session s = new Session();
+        s.Run("click PlayButton");
+        FlyTo(s, 110);
+        s.Run("press 540 960", "frames 1", "move 540 660", "frames 12", "release");
+        Assert.Equal(GameState.Dead, s.Game.gameState);
+        Assert.True(s.Visible("DeadParticle"));
+        Assert.True(s.Visible("GameOverUI"));
+        Assert.False(s.Visible("HUdUI"));
+        Assert.False(s.Visible("CoinEarnedAfterGameOver"));
+
+        Vector3 died = s.Ball.position;
+        s.Run("frames 30");
+        Assert.True(s.Ball.position.z > died.z && s.Ball.position.y < died.y);
+        Assert.True(s.Visible("CoinEarnedAfterGameOver"));
+        Assert.False(s.Visible("OverCollectx2Btn"));
+        Assert.Contains("dead count :1", s.Log);
+        Assert.DoesNotContain("dead count :2", s.Log);
+
+        int run = s.Game.CurrentCollectedCoin;
+        Assert.True(run > 0);
+        s.Run("click Collect", "frames 1");
+        Assert.Equal(run, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(0, PlayerPrefs.GetInt("switch_terrain"));
+        Assert.True(s.Visible("MenuUI"));
+
+        ASCSDKInterface.Instance.VideoReady = true;
+        s.Run("click PlayButton", "frames 1");
+        s.Ball.position = new Vector3(0, 3, 235);
+        s.Run("frames 10");
+        Assert.True(s.Visible("GameOverUI"));
+        s.Game.CurrentCollectedCoin = 50;
+        s.Run("frames 30", "click OverCollectx2Btn");
+        Assert.Equal(run + 100, PlayerPrefs.GetInt("Coin"));
+    }
+
+    [Fact]
     public void Job08_TheFinishRanksThePlayerAndPaysByRank()
     {
         using Session s = new Session();
@@ -187,6 +258,40 @@ public class JobTests
         Assert.All(info.infos, layout => Assert.Equal(new float[] { 0, 400, 800 }, layout.POS.OrderBy(z => z)));
         int type = int.Parse(s.Log.Split("转换完成: ")[1].Split('\n')[0]);
         Assert.Equal(info.infos[type - 1].POS, new[] { 1, 2, 3 }.Select(i => GameObject.Find("Terrain" + i).transform.position.z));
+    }
+
+    [Fact]
+    public void Job10_AdsAndStoreCallsReachTheSdk()
+    {
+        using Session s = new Session();
+        for (int death = 1; death <= 15; death++)
+        {
+            s.Run("click PlayButton", "press 540 960", "frames 1", "move 540 660", "frames 12", "release", "frames 31");
+            Assert.Equal(death >= 3, s.Log.Contains("show inter fail，count：1"));
+            Assert.Equal(death >= 6, s.Log.Contains("switch ads type: Video") && s.Log.Contains("show video fail"));
+            Assert.Equal(death == 15, s.Visible("EvaluationPanel"));
+            s.Run("click CoinEarnedAfterGameOver/Collect", "frames 1");
+        }
+
+        AdsSystem ads = AdsSystem.GetInstance();
+        ads.OnBannerClick(true);
+        ads.OnBannerClick(false);
+        Assert.Contains("ASC ShowBanner", s.Log);
+        Assert.Contains("ASC HideBanner", s.Log);
+
+        object paid = null;
+        EventManager.Instance.AddEventListener(AdsSystem.PAY_INFO, status => paid = status);
+        ads.PayHandle();
+        Assert.Contains("ASC Pay {\"productId\":\"101\"", s.Log);
+        Assert.Contains("支付失败FAIL", s.Log);
+        Assert.Equal("FAILURE", paid);
+
+        ads.Share("title", "titleUrl", "source", "sourceUrl", "content", "url", "img", true, 1, "icon", "comment");
+        Assert.Contains("ASC Share {\"title\":\"title\",\"titleUrl\":\"titleUrl\"", s.Log);
+        Assert.Contains("\"notifyIconText\":\"icon\",\"comment\":\"comment\"}", s.Log);
+
+        Assert.False(s.Run("key Escape", "frames 2"));
+        Assert.InRange(s.Log.IndexOf("ASC SDKExit"), 0, s.Log.IndexOf("ASC SubmitGameData {\"dataType\":5"));
     }
 
     [Fact]

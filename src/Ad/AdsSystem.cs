@@ -139,6 +139,7 @@ namespace Ad
             ASCSDKInterface.Instance.OnVideoCallBack = VideoDelegate;
             ASCSDKInterface.Instance.OnLoginSuc = LoginDelegate;
             ASCSDKInterface.Instance.OnLogout = LoginOutDelegate;
+            ASCSDKInterface.Instance.OnPayCallBack = PayDelegate;
             SubmitGameData(3);
         }
 

@@ -66,6 +66,15 @@ namespace UnityEngine
             axes["Vertical"] = vertical;
         }
 
+        /// <summary>A new run of the program starts with no touch, keys or axes.</summary>
+        internal static void Reset()
+        {
+            held = false;
+            axes.Clear();
+            EndFrame();
+            EndFrame();
+        }
+
         internal static void EndFrame()
         {
             up.Clear();
