@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using Ad;
@@ -9,22 +8,10 @@ using Xunit;
 /// <summary>One test for each job of JOBS.md, run from the start through scene "Main".</summary>
 public class JobTests
 {
-    public static string SavedMinutesAgo(double minutes) =>
-        "string SavedTime=" + DateTime.Now.AddMinutes(-minutes).ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture) + "\n";
-
     static string ModuleTexts(Session s, ModuleType type)
     {
         UIInfoModule module = s.Game.moduleDict[type];
         return string.Join("|", module.Title.text, module.CostCoinText.text, module.LevelText.text, module.LevelValueText.text);
-    }
-
-    /// <summary>Frames until the ball reaches z, or the run ends.</summary>
-    public static void FlyTo(Session s, float z)
-    {
-        for (int i = 0; i < 3000 && s.Ball.position.z < z && s.Game.gameState == GameState.Playing; i++)
-        {
-            s.Run("frames 1");
-        }
     }
 
     [Fact]
@@ -127,7 +114,7 @@ public class JobTests
     static void PlayAndFinish(Session s)
     {
         s.Run("click PlayButton");
-        FlyTo(s, 101);
+        s.FlyTo(101);
         s.Ball.position = new Vector3(0, 10, 1198);
         s.Run("frames 3");
         Assert.True(s.Visible("GameWinUI"));
@@ -136,7 +123,7 @@ public class JobTests
     [Fact]
     public void Job05_OfflineEarningsPayMinutesTimesTheLevelSquared()
     {
-        using Session s = new Session(SavedMinutesAgo(5) + "int earning_level=2\nint Coin=7\n");
+        using Session s = new Session(Session.SavedMinutesAgo(5) + "int earning_level=2\nint Coin=7\n");
 
         Assert.True(s.Visible("offLineBar"));
         Assert.Equal("20", s.Text("CollectText"));
@@ -162,7 +149,7 @@ public class JobTests
         s.Run("press 540 960", "frames 1", "move 640 960", "frames 10", "move 540 960", "frames 1", "release");
         Assert.Equal(10f, s.Ball.position.x, 3);
 
-        FlyTo(s, 99.2f);
+        s.FlyTo(99.2f);
         s.Run("frames 1");
         PlayerController player = s.Ball.GetComponent<PlayerController>();
         Assert.Equal(55f, player.speed);
@@ -176,7 +163,7 @@ public class JobTests
         Assert.Equal(15f, CameraController.instance.Damping);
         Assert.False(s.Visible("SpeedEffect"));
 
-        FlyTo(s, 271);
+        s.FlyTo(271);
         int hovered = s.Game.CurrentCollectedCoin - 112;
         Assert.True(hovered > 0 && hovered % 32 == 0, "hovering paid " + hovered);
         Assert.Equal(s.Game.CurrentCollectedCoin.ToString(), s.Text("Coins"));
@@ -192,7 +179,7 @@ public class JobTests
     {
         using Session s = new Session();
         s.Run("click PlayButton");
-        FlyTo(s, 110);
+        s.FlyTo(110);
         s.Run("press 540 960", "frames 1", "move 540 660", "frames 12", "release");
         Assert.Equal(GameState.Dead, s.Game.gameState);
         Assert.True(s.Visible("DeadParticle"));
@@ -230,7 +217,7 @@ public class JobTests
     {
         using Session s = new Session();
         s.Run("click PlayButton");
-        FlyTo(s, 2000);
+        s.FlyTo(2000);
 
         int rank = s.Game.achievements.FindIndex(row => row.NameText.text == "你");
         int multiplier = new[] { 10, 5, 2, 1, 1, 1, 1, 1 }[rank];

@@ -29,17 +29,17 @@ public class SceneRuleTests
     [Fact]
     public void OfflineEarningsNeedAMinuteStopAt480MinutesAndDoubleOnlyWithAVideo()
     {
-        using (Session s = new Session(JobTests.SavedMinutesAgo(0.5)))
+        using (Session s = new Session(Session.SavedMinutesAgo(0.5)))
         {
             Assert.False(s.Visible("offLineBar"));
         }
-        using (Session s = new Session(JobTests.SavedMinutesAgo(1000)))
+        using (Session s = new Session(Session.SavedMinutesAgo(1000)))
         {
             Assert.Equal("480", s.Text("CollectText"));
         }
 
         ASCSDKInterface.Instance.VideoReady = true;
-        using (Session s = new Session(JobTests.SavedMinutesAgo(10)))
+        using (Session s = new Session(Session.SavedMinutesAgo(10)))
         {
             s.Run("click CollectBtnx2");
             Assert.Equal(20, PlayerPrefs.GetInt("Coin"));
@@ -47,7 +47,7 @@ public class SceneRuleTests
         }
 
         ASCSDKInterface.Instance.VideoReady = true;
-        using (Session s = new Session(JobTests.SavedMinutesAgo(10)))
+        using (Session s = new Session(Session.SavedMinutesAgo(10)))
         {
             ASCSDKInterface.Instance.VideoReady = false;
             s.Run("click CollectBtnx2");

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -52,6 +53,19 @@ public sealed class Session : IDisposable
     public string Text(string path) => GameObject.Find(path)?.GetComponent<Text>().text;
 
     public bool Visible(string path) => GameObject.Find(path) != null;
+
+    /// <summary>Frames until the ball reaches z, or the run ends.</summary>
+    public void FlyTo(float z)
+    {
+        for (int i = 0; i < 3000 && Ball.position.z < z && Game.gameState == GameState.Playing; i++)
+        {
+            Run("frames 1");
+        }
+    }
+
+    /// <summary>A PlayerPrefs line that saves the last time as the given minutes ago.</summary>
+    public static string SavedMinutesAgo(double minutes) =>
+        "string SavedTime=" + DateTime.Now.AddMinutes(-minutes).ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture) + "\n";
 
     /// <summary>Ends the program, which saves the PlayerPrefs, and starts it again.</summary>
     public void Relaunch()
