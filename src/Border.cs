@@ -35,12 +35,12 @@ public class Border : MonoBehaviour {
         float alpha = 0;
         float timer = 2;
 
-        // The timer falls by dt/2 from 2, so the loop runs 4 seconds. Alpha rises at the same
-        // rate: 1 after 2 s, about 2 at the end.
+        // The timer falls by dt from 2, so the loop runs 2 seconds. Alpha rises by dt/2 and ends
+        // at 1.
         while (timer > 0)
         {
             alpha += Time.deltaTime / 2;
-            timer -= Time.deltaTime / 2;
+            timer -= Time.deltaTime;
             GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alpha);
             yield return null;
         }

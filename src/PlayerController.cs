@@ -99,6 +99,8 @@ public class PlayerController : MonoBehaviour
                     valueforball = Vector2.zero;
                     startpos = Vector2.zero;
                     endpos = Vector2.zero;
+                    tempX = 0;
+                    tempY = 0;
 
                 }
 
@@ -106,13 +108,13 @@ public class PlayerController : MonoBehaviour
 
                 transform.Rotate(Vector3.forward, 15 * tempX * -1, Space.World);
 
-                // Movement uses fixedDeltaTime inside Update, so it advances the same amount per
-                // frame regardless of frame rate.
-                xx = tempX * Time.fixedDeltaTime * inputsmoothness;
-                yy = tempY * Time.fixedDeltaTime * inputsmoothness;
+                // Movement is scaled by deltaTime, so it advances the same amount per second
+                // whatever the frame rate.
+                xx = tempX * Time.deltaTime * inputsmoothness;
+                yy = tempY * Time.deltaTime * inputsmoothness;
                 // Any integer stored under "S" is added to each frame's forward step. An absent
                 // key adds 0.
-                zz = speed * Time.fixedDeltaTime + PlayerPrefs.GetInt("S");
+                zz = speed * Time.deltaTime + PlayerPrefs.GetInt("S");
                 lastVelocity = new Vector3(xx, yy, zz);
                 transform.position += lastVelocity;
 
@@ -129,7 +131,7 @@ public class PlayerController : MonoBehaviour
         }
 
 
-        if (transform.position.y < 0 && GameManager._gameManager.gameState != GameState.gameOver)
+        if (transform.position.y < 0 && GameManager._gameManager.gameState == GameState.Playing)
         {
             GameOverDo();
         }
@@ -172,7 +174,7 @@ public class PlayerController : MonoBehaviour
             CameraController.instance.OpenEffect();
             CrossParticle.SetActive(true);
             StartCoroutine(SlowSpeed());
-            GameManager._gameManager.CurrentCollectedCoin += PlayerPrefs.GetInt("gold_level") * PlayerPrefs.GetInt("gold_level");
+            GameManager._gameManager.CurrentCollectedCoin += PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1);
             // The index counts from 5 down to below 0, so it fires six times, 0.1 seconds apart.
             StartCoroutine(ShowFiveText());
 
@@ -203,7 +205,7 @@ public class PlayerController : MonoBehaviour
             timer += Time.deltaTime;
             if (timer >= 0.1f)
             {
-                ShowText(PlayerPrefs.GetInt("gold_level") * PlayerPrefs.GetInt("gold_level"));
+                ShowText(PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1));
                 timer = 0;
                 index--;
             }
@@ -250,15 +252,15 @@ public class PlayerController : MonoBehaviour
                 int temp = 0;
                 if (per > 2.0f)
                 {
-                    temp = PlayerPrefs.GetInt("gold_level") * PlayerPrefs.GetInt("gold_level");
+                    temp = PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1);
                 }
                 else if (per > 1.0f)
                 {
-                    temp = PlayerPrefs.GetInt("gold_level") * PlayerPrefs.GetInt("gold_level") * 2;
+                    temp = PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1) * 2;
                 }
                 else if (per > 0)
                 {
-                    temp = PlayerPrefs.GetInt("gold_level") * PlayerPrefs.GetInt("gold_level") * 3;
+                    temp = PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1) * 3;
                 }
 
                 ShowText(temp);

@@ -13,7 +13,7 @@ public class PlayerTest : MonoBehaviour
         float h = Input.GetAxis("Horizontal");
         float v = Input.GetAxis("Vertical");
 
-        // Axis input runs from -1 to 1, so each frame moves up to 20 × fixedDeltaTime units.
-        transform.Translate(new Vector3(20 * h * Time.fixedDeltaTime, 20 * v * Time.fixedDeltaTime, 0));
+        // Axis input runs from -1 to 1, so it moves up to 20 units a second.
+        transform.Translate(new Vector3(20 * h * Time.deltaTime, 20 * v * Time.deltaTime, 0));
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 
+[AddComponentMenu("Camera-Control/Smooth Follow")]
 public class SmoothFollow : MonoBehaviour
 {
     public Transform target;
@@ -7,7 +8,6 @@ public class SmoothFollow : MonoBehaviour
     public float height = 5.0f;
     public float heightDamping = 2.0f;    
     public float rotationDamping = 3.0f;
-    [AddComponentMenu("Camera-Control/Smooth Follow")]
 
 
 
@@ -25,8 +25,9 @@ public class SmoothFollow : MonoBehaviour
         // Damping times deltaTime is the fraction closed per frame: 2 at 60 fps moves about 3.3%
         // of the height gap.
         currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);//相机距离地面高度
-        // x and z snap to the target each frame; only height is smoothed.
+        // The camera sits distance behind the target, turned by the damped angle; height is smoothed.
         transform.position = target.position;//位置
+        transform.position -= Quaternion.Euler(0, currentRotationAngle, 0) * Vector3.forward * distance;
         transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);//相机位置
         transform.LookAt(target);//相机朝向
 

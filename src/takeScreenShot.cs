@@ -15,9 +15,8 @@ public class takeScreenShot : MonoBehaviour
     void Update()
     {
 
-        // The hard-coded G is checked, so the key field is ignored. Files are numbered by a
-        // persisted counter, so repeated shots don't overwrite each other.
-        if (Input.GetKeyDown(KeyCode.G))
+        // Files are numbered by a persisted counter, so repeated shots don't overwrite each other.
+        if (Input.GetKeyDown(key))
         {
             resolution = "" + Screen.width + "X" + Screen.height;
             ScreenCapture.CaptureScreenshot(Application.productName +

@@ -144,9 +144,9 @@ public class JobTests
         Assert.False(s.Visible("MenuUI"));
         Assert.Equal(GameState.Playing, s.Game.gameState);
 
-        s.Run("frames 10");
-        Assert.Equal(8f, s.Ball.position.z, 3);
-        s.Run("press 540 960", "frames 1", "move 640 960", "frames 10", "move 540 960", "frames 1", "release");
+        s.Run("frames 60");
+        Assert.Equal(40f, s.Ball.position.z, 3);
+        s.Run("press 540 960", "frames 1", "move 640 960", "frames 12", "release", "frames 5");
         Assert.Equal(10f, s.Ball.position.x, 3);
 
         s.FlyTo(99.2f);
@@ -179,7 +179,7 @@ public class JobTests
     {
         using Session s = new Session();
         s.Run("click PlayButton");
-        s.FlyTo(110);
+        s.FlyTo(130);
         s.Run("press 540 960", "frames 1", "move 540 660", "frames 12", "release");
         Assert.Equal(GameState.Dead, s.Game.gameState);
         Assert.True(s.Visible("DeadParticle"));
@@ -195,8 +195,9 @@ public class JobTests
         Assert.Contains("dead count :1", s.Log);
         Assert.DoesNotContain("dead count :2", s.Log);
 
+        // The gate pays gold_level² (level 1 on a fresh install), and its six floating texts 10 each.
         int run = s.Game.CurrentCollectedCoin;
-        Assert.True(run > 0);
+        Assert.Equal(1 + 6 * 10, run);
         s.Run("click Collect", "frames 1");
         Assert.Equal(run, PlayerPrefs.GetInt("Coin"));
         Assert.Equal(0, PlayerPrefs.GetInt("switch_terrain"));
@@ -309,7 +310,7 @@ public class JobTests
         Transform follow = GameObject.Find("FollowCamera").transform;
 
         Assert.InRange(camera.position.z, s.Ball.position.z - 23, s.Ball.position.z - 20.5f);
-        Assert.Equal(s.Ball.position.z, follow.position.z);
+        Assert.Equal(s.Ball.position.z - 10, follow.position.z, 3);
         Assert.InRange(follow.position.y, s.Ball.position.y + 5.5f, 14.9f);
         Assert.Equal((s.Ball.position - new Vector3(0, 9.9f, 0)).ToString(), GameObject.Find("Shadow").transform.position.ToString());
 
@@ -326,11 +327,11 @@ public class JobTests
         SpriteRenderer border = GameObject.Find("BorderLeft").GetComponent<SpriteRenderer>();
         Assert.Equal(0f, border.color.a);
 
-        s.Run("click PlayButton", "press 540 960", "frames 1", "move 440 960", "frames 300");
+        s.Run("click PlayButton", "press 540 960", "frames 1", "move 440 960", "frames 360");
         Assert.InRange(s.Ball.position.x, -249f, -248f);
         Assert.InRange(border.color.a, 0.3f, 1f);
 
-        s.Run("move 640 960", "frames 10", "move 540 960", "frames 250");
+        s.Run("move 640 960", "frames 12", "move 540 960", "frames 250");
         Assert.Equal(0f, border.color.a);
     }
 
@@ -379,8 +380,8 @@ public class JobTests
     {
         using Session s = new Session("int Coin=100\nint speed_up_level=3\n");
 
-        s.Run("axis 1 0.5", "frames 10", "axis 0 0", "click TestCube");
-        Assert.Equal("(1004.00, 2.00, 0.00)", GameObject.Find("TestCube").transform.position.ToString());
+        s.Run("axis 1 0.5", "frames 60", "axis 0 0", "click TestCube");
+        Assert.Equal("(1020.00, 10.00, 0.00)", GameObject.Find("TestCube").transform.position.ToString());
         Assert.Contains("ddddddddd", s.Log);
 
         s.Game.ShowRank();

@@ -530,9 +530,8 @@ namespace Ad
         // 获取时间戳
         public string GetTimeStampSeconds()
         {
-            // Seconds since the epoch on the local clock, with the fractional part kept in the
-            // string.
-            return (DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds.ToString();
+            // Whole seconds since the Unix epoch, in UTC.
+            return DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
         }
 
         // 插屏播放标志

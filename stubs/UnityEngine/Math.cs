@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's value types and maths: Vector2, Vector3, Color, Mathf and Random.
+// Stand-in for the Unity engine's value types and maths: Vector2, Vector3, Quaternion, Color, Mathf and Random.
 using System;
 
 namespace UnityEngine
@@ -71,6 +71,28 @@ namespace UnityEngine
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 
         public override string ToString() => $"({x:F2}, {y:F2})";
+    }
+
+    /// <summary>A rotation by Euler angles in degrees: about z, then x, then y, as in Unity.</summary>
+    public struct Quaternion
+    {
+        private Vector3 euler;
+
+        public static Quaternion Euler(float x, float y, float z) => new Quaternion { euler = new Vector3(x, y, z) };
+
+        public static Vector3 operator *(Quaternion q, Vector3 v)
+        {
+            (v.x, v.y) = Turn(v.x, v.y, q.euler.z);
+            (v.y, v.z) = Turn(v.y, v.z, q.euler.x);
+            (v.z, v.x) = Turn(v.z, v.x, q.euler.y);
+            return v;
+        }
+
+        private static (float, float) Turn(float a, float b, float degrees)
+        {
+            double r = degrees * Math.PI / 180;
+            return ((float)(a * Math.Cos(r) - b * Math.Sin(r)), (float)(a * Math.Sin(r) + b * Math.Cos(r)));
+        }
     }
 
     public struct Color

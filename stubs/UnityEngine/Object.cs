@@ -237,6 +237,7 @@ namespace UnityEngine
         }
     }
 
+    [AttributeUsage(AttributeTargets.Class)]
     public class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName)
