@@ -441,12 +441,12 @@ public class GameManager : MonoBehaviour
 
     public void BuyGoldEarn()
     {
-        int lastZuanShibould = CalaculateCostCoin(GetPrefs("gold_level", 1));
+        int lastGoldShouldCost = CalaculateCostCoin(GetPrefs("gold_level", 1));
         int lastZuanShi = GetCoin();
 
-        if (lastZuanShi >= lastZuanShibould)
+        if (lastZuanShi >= lastGoldShouldCost)
         {
-            SetCoin(GetCoin() - lastZuanShibould);
+            SetCoin(GetCoin() - lastGoldShouldCost);
             SetPrefs("gold_level", GetPrefs("gold_level", 1) + 1);
             moduleDict[ModuleType.GoldEarn].SetModleInfo(string.Empty + CalaculateCostCoin(GetPrefs("gold_level", 1)), "LV." + GetPrefs("gold_level", 1),
              "金币：" + GetPrefs("gold_level", 1) * GetPrefs("gold_level", 1));
@@ -460,11 +460,11 @@ public class GameManager : MonoBehaviour
 
     public void BuyEarning()
     {
-        int lastZuanShi = CalaculateCostCoin(GetPrefs("earning_level", 1));
+        int lastEarningShouldCost = CalaculateCostCoin(GetPrefs("earning_level", 1));
 
-        if (GetCoin() >= lastZuanShi)
+        if (GetCoin() >= lastEarningShouldCost)
         {
-            SetCoin(GetCoin() - lastZuanShi);
+            SetCoin(GetCoin() - lastEarningShouldCost);
             SetPrefs("earning_level", GetPrefs("earning_level", 1) + 1);
             moduleDict[ModuleType.OffEarn].SetModleInfo(string.Empty + CalaculateCostCoin(GetPrefs("earning_level", 1)), "LV." + GetPrefs("earning_level", 1),
              "获得: " + GetPrefs("earning_level", 1) * GetPrefs("earning_level", 1) + "/分钟");
@@ -497,10 +497,10 @@ public class GameManager : MonoBehaviour
     {
         // A tier multiplier of ceil(level/5), at least 1. Cost equals level² × 200 × tier. For
         // example, level 1 costs 200, level 5 costs 5000, and level 6 costs 14400.
-        int temppp = Mathf.CeilToInt(_level / 5f);
-        temppp = Mathf.Clamp(temppp, 1, 100000);
+        int tier = Mathf.CeilToInt(_level / 5f);
+        tier = Mathf.Clamp(tier, 1, 100000);
         // This is int arithmetic, so it overflows past roughly level 160.
-        int ttt = _level * _level * 200 * temppp;
+        int ttt = _level * _level * 200 * tier;
         return ttt;
     }
 

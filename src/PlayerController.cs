@@ -85,8 +85,8 @@ public class PlayerController : MonoBehaviour
 
                     endpos = Camera.main.ScreenToViewportPoint(Input.mousePosition);
 
-                    Vector3 temppos = (startpos - endpos).normalized;
-                    valueforball = -temppos;
+                    Vector3 direction = (startpos - endpos).normalized;
+                    valueforball = -direction;
 
 
                     tempX = leftController.GetTouchPosition.x;
@@ -248,22 +248,22 @@ public class PlayerController : MonoBehaviour
             if (timer > 0.3f)
             {
                 timer = 0;
-                float per = transform.position.y - other.gameObject.transform.position.y;
-                int temp = 0;
-                if (per > 2.0f)
+                float height = transform.position.y - other.gameObject.transform.position.y;
+                int score = 0;
+                if (height > 2.0f)
                 {
-                    temp = PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1);
+                    score = PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1);
                 }
-                else if (per > 1.0f)
+                else if (height > 1.0f)
                 {
-                    temp = PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1) * 2;
+                    score = PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1) * 2;
                 }
-                else if (per > 0)
+                else if (height > 0)
                 {
-                    temp = PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1) * 3;
+                    score = PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1) * 3;
                 }
 
-                ShowText(temp);
+                ShowText(score);
             }
         }
     }

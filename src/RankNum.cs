@@ -14,41 +14,41 @@ public class RankNum
         int left = Mathf.Max(FixedNum - 800, 150);
         int right = FixedNum + 1500;
 
-        Hashtable h = new Hashtable();
+        Hashtable drawn = new Hashtable();
 
-        System.Random m_RandomSeed = new System.Random();
+        System.Random random = new System.Random();
 
 
         int TakeNum = 7;
-        int[] s = new int[8];
+        int[] numbers = new int[8];
 
         int index = 0;
         int i = 0;
         // Repeats until seven unique values are found. Next throws if right falls below left, so
         // FixedNum must be at least -1350.
-        while (h.Count < TakeNum)
+        while (drawn.Count < TakeNum)
         {
-            int number = m_RandomSeed.Next(left, right);
-            if (!h.ContainsValue(number) && number != 0 && number != FixedNum)
+            int number = random.Next(left, right);
+            if (!drawn.ContainsValue(number) && number != 0 && number != FixedNum)
             {
-                h.Add(number, number);
-                s[index] = number;
+                drawn.Add(number, number);
+                numbers[index] = number;
                 index += 1;
             }
 
             i++;
         }
 
-        s[index] = FixedNum;
+        numbers[index] = FixedNum;
 
-        int[] h2 = BubbleSort(s);
+        int[] sorted = BubbleSort(numbers);
 
-        for (int i2 = 0; i2 < h2.Length; i2++)
+        for (int i2 = 0; i2 < sorted.Length; i2++)
         {
-            Debug.Log(i2 + ": " + h2[i2]);
+            Debug.Log(i2 + ": " + sorted[i2]);
         }
 
-        return h2;
+        return sorted;
 
     }
 
