@@ -1,4 +1,3 @@
-using Image = UnityEngine.UI.Image;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -442,9 +441,8 @@ public class GameManager : MonoBehaviour
     public void BuyGoldEarn()
     {
         int lastGoldShouldCost = CalaculateCostCoin(GetPrefs("gold_level", 1));
-        int lastZuanShi = GetCoin();
 
-        if (lastZuanShi >= lastGoldShouldCost)
+        if (GetCoin() >= lastGoldShouldCost)
         {
             SetCoin(GetCoin() - lastGoldShouldCost);
             SetPrefs("gold_level", GetPrefs("gold_level", 1) + 1);
@@ -478,19 +476,14 @@ public class GameManager : MonoBehaviour
 
     public float CalculateSpeedUp()
     {
-        float speedTmp = 0;
-
         // Speed equals (1 + 0.05 × level) × init_speed. For example, level 1 gives 1.05 × 29 =
         // 30.45, and level 10 gives 43.5. PlayerController clamps this to the range 28 to 40.
-        speedTmp = (1 + 0.05f * GetPrefs("speed_up_level", 1)) * GetPrefs("init_speed", 1);
-
-        return speedTmp;
+        return (1 + 0.05f * GetPrefs("speed_up_level", 1)) * GetPrefs("init_speed", 1);
     }
 
     public int CalculateGetGold()
     {
-        int moneyTmp = GetPrefs("gold_level", 1) * GetPrefs("gold_level", 1);
-        return moneyTmp;
+        return GetPrefs("gold_level", 1) * GetPrefs("gold_level", 1);
     }
 
     public int CalaculateCostCoin(int _level)
@@ -500,8 +493,7 @@ public class GameManager : MonoBehaviour
         int tier = Mathf.CeilToInt(_level / 5f);
         tier = Mathf.Clamp(tier, 1, 100000);
         // This is int arithmetic, so it overflows past roughly level 160.
-        int ttt = _level * _level * 200 * tier;
-        return ttt;
+        return _level * _level * 200 * tier;
     }
 
 

@@ -48,11 +48,6 @@ public class OfflineEarningTimer : MonoBehaviour
             CollectBtnx2.SetActive(false);
 
 
-        DateTime startTime = new DateTime(2015, 1, 1);
-        DateTime currTime = DateTime.Now;
-        double minutesSince = (currTime - startTime).TotalHours;
-
-
         currentTime = System.DateTime.Now;//获取现在的时间
         lastTimeSplitted = new string[6];
 
@@ -120,7 +115,7 @@ public class OfflineEarningTimer : MonoBehaviour
     /// </summary>
     public void Collectx2Handle()
     {
-        Ad.AdsSystem.GetInstance().ShowVideo(new System.Action<string>(ShowVideoResult));
+        Ad.AdsSystem.GetInstance().ShowVideo(ShowVideoResult);
     }
 
     private void ShowVideoResult(string obj)

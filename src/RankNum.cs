@@ -23,7 +23,6 @@ public class RankNum
         int[] numbers = new int[8];
 
         int index = 0;
-        int i = 0;
         // Repeats until seven unique values are found. Next throws if right falls below left, so
         // FixedNum must be at least -1350.
         while (drawn.Count < TakeNum)
@@ -35,17 +34,15 @@ public class RankNum
                 numbers[index] = number;
                 index += 1;
             }
-
-            i++;
         }
 
         numbers[index] = FixedNum;
 
         int[] sorted = BubbleSort(numbers);
 
-        for (int i2 = 0; i2 < sorted.Length; i2++)
+        for (int i = 0; i < sorted.Length; i++)
         {
-            Debug.Log(i2 + ": " + sorted[i2]);
+            Debug.Log(i + ": " + sorted[i]);
         }
 
         return sorted;

@@ -41,7 +41,6 @@ public class TerrainManager : MonoBehaviour
         //随机获得类型
         int _type = Random.Range(1, 7);
         // The integer Random.Range excludes its max, so _type is 1 to 6.
-        List<float> temps = PosInfos[_type];
       
         // Each POS list needs at least three values; x and y are reset to 0.
         terrains[0].position = new Vector3(0, 0, PosInfos[_type][0]);

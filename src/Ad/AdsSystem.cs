@@ -77,7 +77,7 @@ namespace Ad
                     return IsOpen ? ASCSDKInterface.Instance.GetIntersFlag() : false;
                 }
                 else {
-                    return UnityEngine.Random.value <= 0.5f ? true : false;
+                    return UnityEngine.Random.value <= 0.5f;
                 }
             }
         }
@@ -197,7 +197,7 @@ namespace Ad
             if (_switch)
             {
                 // Flips between Inter and Video.
-                currDeadAdsType = (DeadAdsType)(currDeadAdsType == DeadAdsType.Inter ? DeadAdsType.Video : DeadAdsType.Inter);
+                currDeadAdsType = currDeadAdsType == DeadAdsType.Inter ? DeadAdsType.Video : DeadAdsType.Inter;
                 ASCSDKLog(string.Format("switch ads type: {0}", currDeadAdsType.ToString()));
 
                 // Both play flags go back to -1 so the newly chosen type is not blocked by a 1
