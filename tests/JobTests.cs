@@ -5,7 +5,7 @@ using Ad;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test for each job of JOBS.md, run from the start through scene "Main".</summary>
+/// <summary>One test for each job that the game does, run from the start through scene "Main".</summary>
 public class JobTests
 {
     static string ModuleTexts(Session s, ModuleType type)
