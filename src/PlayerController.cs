@@ -174,7 +174,7 @@ public class PlayerController : MonoBehaviour
             CameraController.instance.OpenEffect();
             CrossParticle.SetActive(true);
             StartCoroutine(SlowSpeed());
-            GameManager._gameManager.CurrentCollectedCoin += PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1);
+            GameManager._gameManager.CurrentCollectedCoin += GameManager._gameManager.CalculateGetGold();
             // The index counts from 5 down to below 0, so it fires six times, 0.1 seconds apart.
             StartCoroutine(ShowFiveText());
 
@@ -205,7 +205,7 @@ public class PlayerController : MonoBehaviour
             timer += Time.deltaTime;
             if (timer >= 0.1f)
             {
-                ShowText(PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1));
+                ShowText(GameManager._gameManager.CalculateGetGold());
                 timer = 0;
                 index--;
             }
@@ -252,15 +252,15 @@ public class PlayerController : MonoBehaviour
                 int score = 0;
                 if (height > 2.0f)
                 {
-                    score = PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1);
+                    score = GameManager._gameManager.CalculateGetGold();
                 }
                 else if (height > 1.0f)
                 {
-                    score = PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1) * 2;
+                    score = GameManager._gameManager.CalculateGetGold() * 2;
                 }
                 else if (height > 0)
                 {
-                    score = PlayerPrefs.GetInt("gold_level", 1) * PlayerPrefs.GetInt("gold_level", 1) * 3;
+                    score = GameManager._gameManager.CalculateGetGold() * 3;
                 }
 
                 ShowText(score);
